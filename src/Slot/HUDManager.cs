@@ -178,6 +178,7 @@ namespace Slot
             var totalWon = (payout21 + payoutDouble21 + payoutFive) * bet;
             // Index 4 holds the total line; indices 0 to 2 hold the per-type lines.
             resultLineText[4].text = "$ " + totalWon.ToString();
+            resultLineObj[4].SetActive(true);
 
             wonPopUp.Init(callback);
             wonPopUp.Run();

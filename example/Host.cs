@@ -18,19 +18,37 @@ namespace Example
 		public const float Frame = 1f / 60;
 
 		static readonly Dictionary<string, KeyValuePair<GameObject, Action>> buttons = new Dictionary<string, KeyValuePair<GameObject, Action>>();
-		static bool registered;
 		static bool loaded;
+		static EventSystem events;
+
+		/// <summary>
+		/// Presses a button in the Update phase, after every pending Start, as Unity's event system
+		/// does.
+		/// </summary>
+		class EventSystem : MonoBehaviour
+		{
+			public Action press;
+
+			void Update()
+			{
+				Action pressed = press;
+				press = null;
+				if (pressed != null)
+					pressed();
+			}
+		}
 
 		/// <summary>
 		/// Registers the prefabs, then loads the Logo scene in one frame.
 		/// </summary>
 		public static void Start()
 		{
-			if (!registered)
+			if (events == null)
 			{
 				RegisterPrefabs();
 				SceneManager.sceneLoaded += Build;
-				registered = true;
+				events = new GameObject("EventSystem").AddComponent<EventSystem>();
+				UnityEngine.Object.DontDestroyOnLoad(events);
 			}
 			SceneManager.LoadScene("Logo");
 			Step();
@@ -65,14 +83,14 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Presses the button if its object is on screen, then runs one frame.
+		/// Presses the button in the next frame if its object is on screen.
 		/// </summary>
 		public static string Click(string name)
 		{
 			KeyValuePair<GameObject, Action> button;
 			if (!buttons.TryGetValue(name, out button) || button.Key == null || !button.Key.activeInHierarchy)
 				return "the button " + name + " is not on screen";
-			button.Value();
+			events.press = button.Value;
 			Step();
 			return "";
 		}
@@ -110,13 +128,13 @@ namespace Example
 		/// <summary>
 		/// Sets a serialized field, as Unity's loader does.
 		/// </summary>
-		static T Set<T>(T component, string field, object value)
+		public static T Set<T>(T component, string field, object value)
 		{
 			component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
 			return component;
 		}
 
-		static GameObject Ui(string name, Transform parent, float width = 100, float height = 100, float x = 0, float y = 0)
+		public static GameObject Ui(string name, Transform parent, float width = 100, float height = 100, float x = 0, float y = 0)
 		{
 			GameObject obj = new GameObject(name, typeof(RectTransform));
 			RectTransform rt = (RectTransform)obj.transform;

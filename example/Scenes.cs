@@ -136,7 +136,7 @@ namespace Example
 
 		static float PlateY(int plate)
 		{
-			return 100 * (plate % SlotManager.ROW) - 200;
+			return 100 * (plate % SlotManager.ROW);
 		}
 
 		static TabloidManager Tabloid(string name, Transform parent, float x)

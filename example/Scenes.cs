@@ -141,7 +141,7 @@ namespace Example
 
 		static TabloidManager Tabloid(string name, Transform parent, float x)
 		{
-			TabloidManager tabloid = Ui(name, parent, 200, 40, x, 300).AddComponent<TabloidManager>();
+			TabloidManager tabloid = Ui(name + " counter", parent, 200, 40, x, 300).AddComponent<TabloidManager>();
 			Text first = Label(name, tabloid.transform);
 			Text second = Label(name + " rolling in", tabloid.transform, 0, -40);
 			Set(tabloid, "firstTextRt", first.rectTransform);

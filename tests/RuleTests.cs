@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using Slot;
 using UnityEngine;
 using Xunit;
@@ -113,6 +116,31 @@ namespace Tests
 			Assert.Equal("$ 0.12", TextOf("Single x1 2"));
 			Assert.Equal("$ 1,234,567.00", TextOf("Single x1 3"));
 			Assert.Equal("$ 2,469.00", TextOf("Single x2 1"));
+		}
+
+		[Fact]
+		public void SettingsLoadFromResourcesAndAMissingWindowAssetThrows()
+		{
+			Play();
+			Assert.Equal(GameSettings.SlotSpeed.normal, Settings.slotSpeed);
+			Assert.Equal(SlotMachine.MAX_ITEM, ImageSettings.Instance.items.Length);
+			Assert.Equal(ImageSettings.Instance.lineColor.Length, ImageSettings.Instance.plate.Length);
+			Assert.Equal("elevator", SoundSettings.Instance.elevator[0].name);
+			Assert.Same(Resources.Load("Wheel"), WindowSettings.Instance.WheelPref);
+
+			FieldInfo instance = typeof(WindowSettings).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+			string asset = Path.Combine(AppContext.BaseDirectory, "Resources", "WindowsSettings.json");
+			File.Move(asset, asset + ".hidden");
+			try
+			{
+				instance.SetValue(null, null);
+				Assert.Equal("Asset can't found", Assert.Throws<UnityException>(() => WindowSettings.Instance).Message);
+			}
+			finally
+			{
+				File.Move(asset + ".hidden", asset);
+				instance.SetValue(null, null);
+			}
 		}
 
 		[Fact]

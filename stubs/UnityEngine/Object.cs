@@ -68,11 +68,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object obj)
-		{
-			return !IsNull(obj);
-		}
-
 		public override bool Equals(object other)
 		{
 			return base.Equals(other);
@@ -225,7 +220,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentTransform; }
-			set { SetParent(value); }
 		}
 
 		public void SetParent(Transform parent)

@@ -18,6 +18,7 @@ namespace Example
 		public const float Frame = 1f / 60;
 
 		static readonly Dictionary<string, KeyValuePair<GameObject, Action>> buttons = new Dictionary<string, KeyValuePair<GameObject, Action>>();
+		static readonly Dictionary<string, GameObject> covers = new Dictionary<string, GameObject>();
 		static bool loaded;
 		static EventSystem events;
 
@@ -83,13 +84,15 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Presses the button in the next frame if its object is on screen.
+		/// Presses the button in the next frame if its object is on screen and nothing covers it.
 		/// </summary>
 		public static string Click(string name)
 		{
 			KeyValuePair<GameObject, Action> button;
 			if (!buttons.TryGetValue(name, out button) || button.Key == null || !button.Key.activeInHierarchy)
 				return "the button " + name + " is not on screen";
+			if (covers[name] != null && covers[name].activeInHierarchy)
+				return "the button " + name + " is covered";
 			events.press = button.Value;
 			Step();
 			return "";
@@ -161,9 +164,10 @@ namespace Example
 			return new Sprite { name = name };
 		}
 
-		static void Button(string name, GameObject obj, Action press)
+		static void Button(string name, GameObject obj, Action press, GameObject cover = null)
 		{
 			buttons[name] = new KeyValuePair<GameObject, Action>(obj, press);
+			covers[name] = cover;
 		}
 	}
 }

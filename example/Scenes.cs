@@ -98,6 +98,7 @@ namespace Example
 			string[] sensorNames = { "bet", "maxbet", "speed", "paytable", "menu" };
 			Image[] sensors = sensorNames.Select((name, i) => Picture(name + " button", hud, images.buttonEnable, -400 + 200 * i, -300)).ToArray();
 			GameObject spin = Picture("Spin button", hud, Art("spin"), 600, -300).gameObject;
+			GameObject block = Ui("Transparency block", hud, 1280, 720);
 
 			HUDManager hudManager = hud.gameObject.AddComponent<HUDManager>();
 			Set(hudManager, "moneyText", money);
@@ -109,7 +110,7 @@ namespace Example
 			Set(hudManager, "resultLineObj", resultLines.Select(text => text.gameObject).ToArray());
 			Set(hudManager, "resultLineText", resultLines);
 			Set(hudManager, "informPopUpManager", inform);
-			Set(hudManager, "tranparancyObj", Ui("Transparency block", hud, 1280, 720));
+			Set(hudManager, "tranparancyObj", block);
 			Set(hudManager, "flyManagerWonMoney", Fly("Money fly", hud, money));
 			Set(hudManager, "emotionRange", new float[0]);
 			Set(hudManager, "buttonSensorsObj", sensors.Select(image => image.gameObject).ToArray());
@@ -117,13 +118,13 @@ namespace Example
 			Set(hudManager, "spinButton", spin);
 			Action[] presses = { hudManager.SetOneBet, hudManager.SetMaxBet, hudManager.SetSpeed, hudManager.OnPaytable, hudManager.OnMenu };
 			for (int i = 0; i < sensorNames.Length; i++)
-				Button(sensorNames[i], sensors[i].gameObject, presses[i]);
+				Button(sensorNames[i], sensors[i].gameObject, presses[i], block);
 
 			SlotPresenter presenter = canvas.gameObject.AddComponent<SlotPresenter>();
 			Set(presenter, "slotManager", slotManager);
 			Set(presenter, "combManager", combManager);
 			Set(presenter, "hudManager", hudManager);
-			Button("spin", spin, presenter.RunSlot);
+			Button("spin", spin, presenter.RunSlot, block);
 		}
 
 		/// <summary>

@@ -140,6 +140,7 @@ namespace Tests
 			WaitUntil(() => OnScreen("Wheel spin"));
 			Assert.Equal(4, Settings.wonScatters);
 			float before = Settings.money;
+			Assert.Equal("the button spin is covered", Host.Command("click spin"));
 
 			Assert.Equal("", Host.Command("click wheel"));
 			RectTransform disk = (RectTransform)GameObject.Find("Wheel disk").transform;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using Liner;
@@ -84,6 +85,18 @@ namespace Tests
 				Assert.Equal(SlotManager.ROW, icons.Distinct().Count());
 				Assert.All(icons, icon => Assert.Contains(icon, ImageSettings.Instance.items.Concat(ImageSettings.Instance.aces)));
 			}
+
+			// Unity does not order Start between scripts: the presenter may start before the reels.
+			EmptyScene();
+			GameObject reels = Host.Ui("Reels", null);
+			SlotPresenter presenter = reels.AddComponent<SlotPresenter>();
+			Image[] plates = Enumerable.Range(0, 20).Select(plate => Host.Ui("Plate " + plate, reels.transform).AddComponent<Image>()).ToArray();
+			SlotManager slotManager = reels.AddComponent<SlotManager>();
+			Host.Set(slotManager, "plateRT", plates.Select(plate => plate.rectTransform).ToArray());
+			Host.Set(slotManager, "iconImage", plates);
+			Host.Set(presenter, "slotManager", slotManager);
+			Host.Wait(Host.Frame);
+			Assert.All(plates, plate => Assert.NotNull(plate.sprite));
 		}
 
 		[Fact]
@@ -128,6 +141,12 @@ namespace Tests
 			Assert.Equal("", Host.Command("click won"));
 			Assert.False(OnScreen("Won window"));
 			Assert.False(Spinning);
+
+			bool done = false;
+			CombManager combManager = Only<CombManager>();
+			combManager.Init(new List<CombData>());
+			combManager.Run(() => done = true);
+			WaitUntil(() => done);
 		}
 
 		[Fact]

@@ -96,6 +96,12 @@ namespace Slot
                 Clear();
                 workTime = 0;
                 stage = Stage.EachOne;
+
+                // With no combinations there is none to show one by one, so the sequence ends here.
+                if (lastComb.Equals(0))
+                {
+                    ShowDone();
+                }
             }
         }
 
@@ -115,8 +121,7 @@ namespace Slot
                 workTime = 0;
                 currentCombinationIndex++;
 
-                // After the last combination has been shown, the sequence ends. With no
-                // combinations, lastComb is 0 and this check is never true.
+                // After the last combination has been shown, the sequence ends.
                 if (currentCombinationIndex.Equals(lastComb))
                 {
                     workTime = 0;

@@ -34,7 +34,7 @@ namespace Slot
 
         private bool isFindingSlowingIcon;
 
-        private void Start() {
+        private void Awake() {
             iconHeight = plateRT[0].rect.height;
 
             currentPosition = new int[SlotMachine.MAX_REEL];

@@ -17,14 +17,20 @@ namespace UnityEngine
 		internal static readonly List<Routine> routines = new List<Routine>();
 
 		/// <summary>
-		/// One frame: Start for the behaviours not started yet, Update, coroutines, graphics
-		/// rebuilds, then the destroys and a pending scene load.
+		/// One frame: Awake, then Start, for the behaviours not started yet, Update, coroutines,
+		/// graphics rebuilds, then the destroys and a pending scene load.
 		/// </summary>
 		public static void RunFrame(float seconds)
 		{
 			Time.deltaTime = seconds;
 			List<Routine> running = routines.ToList();
 			List<MonoBehaviour> behaviours = components.OfType<MonoBehaviour>().ToList();
+			// As in Unity, Awake runs on an active object even if the behaviour is disabled.
+			foreach (MonoBehaviour behaviour in behaviours.Where(behaviour => !behaviour.awoken && !behaviour.destroyed && behaviour.gameObject.activeInHierarchy))
+			{
+				behaviour.awoken = true;
+				Call(behaviour, "Awake");
+			}
 			foreach (MonoBehaviour behaviour in behaviours.Where(IsRunning))
 			{
 				if (!behaviour.started)

@@ -185,6 +185,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		internal bool awoken;
 		internal bool started;
 
 		/// <summary>

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Example;
 using Liner;
 using PopUpWindows;
@@ -131,6 +133,14 @@ namespace Tests
 			Assert.Equal("", Host.Command("click wheel"));
 			WaitUntil(() => !OnScreen("Wheel spin"));
 			Assert.Equal(Settings.multiplic[6], Settings.wonWheelMultiplic);
+
+			// Each draw spends the smallest positive weight, so weights 3 and 1 win three times to once.
+			Settings.wheelSectorProbability[7] = 1;
+			PopUpManager.Instance.ShowWheel(null);
+			Host.Wait(Host.Frame);
+			MethodInfo draw = typeof(WheelPresenter).GetMethod("RandomNumberSector", BindingFlags.Instance | BindingFlags.NonPublic);
+			WheelPresenter wheel = Only<WheelPresenter>();
+			Assert.Equal(2, Enumerable.Range(0, 8).Count(i => (int)draw.Invoke(wheel, null) == 7));
 		}
 
 		[Fact]

@@ -22,11 +22,11 @@ namespace Wheel
             probabilitisList = new List<Probability>();
             CopyListProbabilitys();
 
-            // Assumes at least one weight; an empty array throws here.
-            minProbability = GameSettings.Instance.wheelSectorProbability[0];
+            // The smallest positive weight; sectors of zero or less never enter the pool.
+            minProbability = float.MaxValue;
             foreach (var x in GameSettings.Instance.wheelSectorProbability)
             {
-                if (minProbability > x)
+                if (x > 0f && minProbability > x)
                 {
                     minProbability = x;
                 }

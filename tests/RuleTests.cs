@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -116,6 +117,8 @@ namespace Tests
 			Assert.Equal("$ 0.12", TextOf("Single x1 2"));
 			Assert.Equal("$ 1,234,567.00", TextOf("Single x1 3"));
 			Assert.Equal("$ 2,469.00", TextOf("Single x2 1"));
+			WithDecimalComma(() => Play("click logo", "click paytable", "wait 0.5"));
+			Assert.Equal("$ 1,234.50", TextOf("Single x1 1"));
 		}
 
 		[Fact]
@@ -149,6 +152,27 @@ namespace Tests
 			Settings.money = 12.3456f;
 			Play("click logo", "click play");
 			Assert.Equal("12.34", TextOf("Money"));
+			WithDecimalComma(() => Play("click logo", "click play"));
+			Assert.Equal("12,34", TextOf("Money"));
+		}
+
+		/// <summary>
+		/// Plays as on a device whose culture writes a decimal comma.
+		/// </summary>
+		static void WithDecimalComma(Action play)
+		{
+			CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			culture.NumberFormat.NumberDecimalSeparator = ",";
+			CultureInfo current = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = culture;
+			try
+			{
+				play();
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = current;
+			}
 		}
 	}
 }

@@ -190,7 +190,7 @@ namespace Payouts
 		{
 			number = Mathf.Abs(number);
 			int dotIndex = 0;
-			string converted = number.ToString ();
+			string converted = number.ToString (System.Globalization.CultureInfo.InvariantCulture);
 			if(converted.Contains("."))
 			{
 				dotIndex = converted.IndexOf (".");

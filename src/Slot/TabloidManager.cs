@@ -90,7 +90,7 @@ namespace Slot
         private string CutDigitFloat(string str)
         {
             int indOfPoint = 0;
-            indOfPoint = str.IndexOf(".");
+            indOfPoint = str.IndexOf(System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
             // Keeps at most two decimals. For example, "12.3456" becomes "12.34" and "12.3" is
             // left as is.
             if (indOfPoint > 0 && str.Length - indOfPoint > 3)

@@ -37,8 +37,8 @@ public class CommandsPair : ICommand
 		if(!executed)
 			throw new UnityException("Cant undo command not executed yet");
 
-		command1.unexecute();
 		command2.unexecute();
+		command1.unexecute();
 		executed = false;
 	}
 		
